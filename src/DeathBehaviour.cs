@@ -1,0 +1,8 @@
+/// <summary>
+/// Chooses how a mob dies.
+/// </summary>
+public enum DeathBehaviour
+{
+    Smash,
+    Explode,
+}
