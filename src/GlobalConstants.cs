@@ -457,4 +457,15 @@ public class GlobalConstants : MonoBehaviour
 			this.m_finishedTofuLimit = value;
 		}
 	}
+
+	[SerializeField]
+	private int m_spawnPointCount;
+	/// <summary>
+	/// The number of waves of the game, shown in the finished achievement's description.
+	/// </summary>
+	public int SpawnPointCount {
+		get {
+			return this.m_spawnPointCount;
+		}
+	}
 }

@@ -1,10 +1,6 @@
 using UnityEngine;
 
-public enum TofuState { Ground, Floating, Attack, ImpactCooldown, GameOver, SpawnFromBonusTofu, DispatchSpawnFromBonusTofu }
-public enum MobState { Move, PinataSpawn, Bounce, Smash, Explode, Dead, HitContact, TofuAttacked, HitStop, GameOver,None }
 public enum PinataDartState { Descend, Ascend }
-public enum BonusTofuState { Init,Idle, Activated, Deactivated }
-public enum TofuGroundState { Idle, Walk, Sprint, Charge }
 
 /// <summary>
 /// Runs one StateBehaviour at a time; states attach themselves to ExitState and UpdateState on

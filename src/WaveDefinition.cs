@@ -10,7 +10,7 @@ public class WaveDefinition : ScriptableObject {
 	/// FreeWave is the default for new assets.
 	/// </summary>
 	public enum WaveType {
-		StraightWave,
+		FixedWave,
 		FreeWave,
 		TestWave
 	}

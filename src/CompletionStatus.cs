@@ -1,0 +1,7 @@
+/// <summary>
+/// Values of the game-finished stat.
+/// </summary>
+public enum CompletionStatus
+{
+	COMPLETE = 1,
+}
