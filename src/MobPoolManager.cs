@@ -148,7 +148,7 @@ public class MobPoolManager : MonoBehaviour
 
             for (int i = 0; i < mobSpawner.Length; i++)
             {
-                Instantiate(mobSpawner[i], spawnPos, Quaternion.identity);
+                GameManager.Instance.GameHandler.AddToInstances(((MobSpawner)Instantiate(mobSpawner[i], spawnPos, Quaternion.identity)).gameObject, true);
             }
             return null;
         }

@@ -145,7 +145,7 @@ public class TofuGraphicView : SWFAnimatedView {
 		// The trailing false arguments play the death anim once and hold it. The stop frame
 		// freezes the action briefly on impact.
 		PlayAnim(m_graphicDefinition.DeadElec, 1.0f, false, false);
-		TimeManipulator.Instance.StartStopFrame();
+		TimeManipulator.Instance.StartStopFrame(m_tofu.Definition.ImpactStopFrame);
 		
 		// The sprite's Z drops by 0.5 on death. The effect goes at 0.45 below the old Z, which
 		// sits 0.05 above the new sprite Z.
@@ -159,7 +159,7 @@ public class TofuGraphicView : SWFAnimatedView {
 	/// </summary>
 	private void OnPikesCollision() {
 		PlayAnim(m_graphicDefinition.DeadPikes, 1.0f, false, false);
-		TimeManipulator.Instance.StartStopFrame();
+		TimeManipulator.Instance.StartStopFrame(m_tofu.Definition.ImpactStopFrame);
 		transform.SetLocalPositionZ(transform.localPosition.z - 0.5f);
 	}
 
