@@ -1,0 +1,99 @@
+/// <summary>
+/// A returning player's run: the countdown, throws, the fight, the waves, the bonus pot and the bomb.
+/// </summary>
+public class PlayJobTests
+{
+	const string ToPlay = "wait 1; tap button; wait 2; tap button01; wait 2; tap skip; wait 6";
+
+	static List<(string kind, int x, int y)> Tofus(string look) =>
+		Session.Objects(look).Where(o => o.kind == "Tofu").OrderBy(o => o.x).ToList();
+
+	static (string kind, int x, int y) Highest(string look) => Tofus(look).MaxBy(o => o.y);
+
+	[Fact]
+	public void SkippedIntroLeadsThroughCountdownToPlay()
+	{
+		var output = new GameRun().Returning().Play(ToPlay + "; look");
+
+		Assert.Contains("sound Come_Get_Some", output);
+		Assert.Contains("HUD/score/score/scoreText = 0", output);
+		Assert.Contains("HUD/wave/wave/waveText = WAVE 1", output);
+		Assert.Equal(new[] { 281, 360, 439 }, Session.Objects(output).Where(o => o.kind == "Tofu").Select(o => o.x));
+	}
+
+	[Fact]
+	public void NearestTofuIsThrownAlongTheAimAndComesBack()
+	{
+		using var game = new GameRun().Returning().Start();
+		game.Do(ToPlay);
+
+		var output = game.Do("touch 200 300; move 300 600; release; wait 0.3; look");
+
+		Assert.Contains("sound Shoot", output);
+		var thrown = Highest(output);
+		Assert.InRange(thrown.y, 300, 1280);
+		Assert.InRange(thrown.x, 230, 330);
+		Assert.Equal(new[] { 360, 439 }, Tofus(output).Where(o => o.y < 80).Select(o => o.x));
+		Assert.All(Session.Objects(game.Do("wait 4; look")).Where(o => o.kind == "Tofu"), tofu => Assert.Equal(70, tofu.y));
+	}
+
+	[Fact]
+	public void FlatAimIsClampedAndShortAimGoesStraightUp()
+	{
+		using var game = new GameRun().Returning().Start();
+		game.Do(ToPlay);
+
+		var from = Highest(game.Do("touch 200 150; move 700 150; release; wait 0.05; look"));
+		var to = Highest(game.Do("wait 0.05; look"));
+		Assert.InRange(Math.Atan2(to.y - from.y, to.x - from.x) * 180 / Math.PI, 18, 22);
+
+		from = Tofus(game.Do("wait 4; touch 600 100; release; wait 0.2; look")).MinBy(o => Math.Abs(o.x - 600));
+		to = Tofus(game.Do("wait 0.05; look")).MinBy(o => Math.Abs(o.x - 600));
+		Assert.InRange(to.y - from.y, 50, 1280);
+		Assert.InRange(to.x, from.x - 3, from.x + 3);
+	}
+
+	[Fact]
+	public void ThrownTofuHitsMobsAndScores()
+	{
+		using var game = new GameRun().Returning().Start();
+		game.Do(ToPlay);
+
+		var output = game.Fight(o => o.Contains("sound Mob_Die_Gen"));
+		output += game.Do("wait 0.5; look");
+
+		Assert.Contains("sound Mob_Hit_Gen", output);
+		Assert.Matches(@"HUD/score/score/scoreText = [1-9]\d*", output);
+		Assert.Contains("HUD/chain/chainIndicator/chainNum/chainNum/num = 01", output);
+	}
+
+	[Fact]
+	public void TofuKilledOnAContactLeavesPlayGoing()
+	{
+		using var game = new GameRun().Returning().Start();
+		game.Do(ToPlay);
+		game.Fight(o => o.Contains("sound Tofu_Die") || o.Contains("sound Tofu_Electric_Death"));
+
+		var before = Session.Objects(game.Do("wait 0.5; look")).Where(o => o.kind == "Mob");
+		var after = Session.Objects(game.Do("wait 0.5; look")).Where(o => o.kind == "Mob");
+		Assert.NotEqual(before, after);
+	}
+
+	[Fact]
+	public void WavesFollowWithBonusPotBetweenAndBombClearsMobs()
+	{
+		using var game = new GameRun().Returning().Start();
+		game.Do(ToPlay);
+
+		var output = game.Fight(o => o.Contains("sound Dofus_Bonus"), potDelay: 1.25);
+		Assert.All(Session.Objects(output).Where(o => o.kind == "Mob"), mob => Assert.Contains(mob.x, new[] { 122, 360, 598 }));
+		Assert.Contains("sound Pot_Smash", output);
+
+		output = game.Do("wait 4; look");
+		Assert.Contains("HUD/wave/wave/waveText = WAVE 2", output);
+		Assert.Contains(Session.Objects(output), o => o.kind == "Mob");
+		output = game.Do("tap dofus; look");
+		Assert.Contains("sound Dofus_Launch\nsound Mob_Die_Gen", output);
+		Assert.DoesNotContain(Session.Objects(output), o => o.kind == "Mob");
+	}
+}
