@@ -84,7 +84,8 @@ public sealed class Session : IDisposable
 
 	/// <summary>
 	/// Plays as a simple player would until what it has printed satisfies done: a throw straight up
-	/// ahead of a bonus pot on screen (after waiting potDelay seconds), else under the lowest mob.
+	/// ahead of a bonus pot on screen (after waiting potDelay seconds; it comes in from the side it
+	/// is nearer), else under the lowest mob.
 	/// Returns everything printed.
 	/// </summary>
 	public string Fight(Func<string, bool> done, double potDelay = 0, int steps = 120)
@@ -104,7 +105,7 @@ public sealed class Session : IDisposable
 				all.Append(Do(FormattableString.Invariant($"wait {potDelay}")));
 				continue;
 			}
-			int? x = pot.kind != null ? pot.x + 80 : mobs.Count > 0 ? mobs[0].x : null;
+			int? x = pot.kind != null ? pot.x + (pot.x < 360 ? 80 : -80) : mobs.Count > 0 ? mobs[0].x : null;
 			all.Append(Do(x == null ? "wait 0.5" : $"touch {x} 250; move {x} 500; release; wait 0.6"));
 		}
 		Assert.True(done(all.ToString()), "not reached by play");

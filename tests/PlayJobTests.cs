@@ -85,8 +85,10 @@ public class PlayJobTests
 		using var game = new GameRun().Returning().Start();
 		game.Do(ToPlay);
 
-		var output = game.Fight(o => o.Contains("sound Dofus_Bonus"), potDelay: 1.25);
+		var output = game.Fight(o => o.Contains("sound Dofus_Bonus"), potDelay: 0.25);
 		Assert.All(Session.Objects(output).Where(o => o.kind == "Mob"), mob => Assert.Contains(mob.x, new[] { 122, 360, 598 }));
+		// The group's spawner counts as living until its last mob is out: the pot comes after.
+		Assert.InRange(output.LastIndexOf("Spawner(Clone)"), 0, output.IndexOf("BonusTofu(Clone)"));
 		Assert.Contains("sound Pot_Smash", output);
 
 		output = game.Do("wait 4; look");
