@@ -52,8 +52,12 @@ public class GameHandler
 		GoToPhase((m_phaseIndex + 1) % m_definition.Phases.Count, jsonParameters);
 	}
 
+	/// <summary>
+	/// Leaves the run for the main menu; the run's objects are cleared so that Play starts anew.
+	/// </summary>
 	public void GoToMainMenu()
 	{
+		ClearRun();
 		GoToPhase(LoopPhaseType.MainMenu);
 	}
 
@@ -68,13 +72,21 @@ public class GameHandler
 	}
 
 	/// <summary>
-	/// Starts a fresh run: the run's objects are cleared (the wave manager, the mob pool and the
-	/// bomb are made again on first use), the score is reset, the stage is rebuilt and the
-	/// countdown starts again.
+	/// Starts a fresh run: the run is cleared, the stage is rebuilt and the countdown starts again.
 	/// </summary>
 	public void ReinitGameplayPhase()
 	{
-		Time.timeScale = 1;
+		ClearRun();
+		LevelCreationPhaseHandler.CreateStage();
+		GoToPhase(LoopPhaseType.CountDown);
+	}
+
+	/// <summary>
+	/// Destroys the run's objects (the wave manager, the mob pool, the bomb and the mob group are
+	/// made again on first use) and resets the score.
+	/// </summary>
+	private void ClearRun()
+	{
 		DestroyInstances<MobBehaviour>();
 		DestroyInstances<MobSpawner>();
 		DestroyInstances<TofuBehaviour>();
@@ -82,9 +94,8 @@ public class GameHandler
 		DestroyInstances<WaveManager>();
 		DestroyInstances<MobPoolManager>();
 		DestroyInstances<BombController>();
+		DestroyInstances<MobGroupManager>();
 		ScoringManager.Instance.Reinit();
-		LevelCreationPhaseHandler.CreateStage();
-		GoToPhase(LoopPhaseType.CountDown);
 	}
 
 	private void DestroyInstances<T>() where T : Component
