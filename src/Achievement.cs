@@ -53,7 +53,7 @@ public class Achievement
 	{
 		get 
 		{
-			return 1; 
+			return m_unlockedStatus; 
 		}
 		set { m_unlockedStatus = value; }
 	}

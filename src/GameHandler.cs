@@ -66,8 +66,15 @@ public class GameHandler
 		GoToPhase(LoopPhaseType.Collection);
 	}
 
+	/// <summary>
+	/// The finish screen plays the Dofus of the intro, which the level-edition loop never made.
+	/// </summary>
 	public void GoToGameFinishedPhase()
 	{
+		if (m_dofusObject == null)
+		{
+			m_dofusObject = TaskManager.Instance.NewObject(GlobalConstants.Instance.DofusIntroAnimObject, m_definition.CharacterInitPosition, Quaternion.identity);
+		}
 		GoToPhase(LoopPhaseType.GameFinished);
 	}
 
