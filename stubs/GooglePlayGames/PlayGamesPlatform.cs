@@ -33,8 +33,8 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
-	public enum CommonStatusCodes { Success }
-	public enum ResponseStatus { Success }
+	public enum CommonStatusCodes { }
+	public enum ResponseStatus { }
 
 	public struct PlayGamesClientConfiguration
 	{

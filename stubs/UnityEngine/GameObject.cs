@@ -15,7 +15,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true, true) { }
 		internal GameObject(string name, bool scene, bool active)
 		{
@@ -28,8 +27,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy {
 			get { return m_activeSelf && !m_dying && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy); }
 		}
@@ -41,8 +38,6 @@ namespace UnityEngine
 			m_activeSelf = value;
 			PlayerLoop.Activate(this);
 		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		internal Component Attach(Component c)
 		{
@@ -82,9 +77,9 @@ namespace UnityEngine
 		// Scene objects are searched when active in hierarchy; objects outside the scene (prefabs) always.
 		bool Searchable(bool includeInactive) { return includeInactive || !m_scene || activeInHierarchy; }
 
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+		public T GetComponentInChildren<T>()
 		{
-			var all = GetComponentsInChildren<T>(includeInactive);
+			var all = GetComponentsInChildren<T>();
 			return all.Length > 0 ? all[0] : default;
 		}
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -109,24 +104,17 @@ namespace UnityEngine
 			return default;
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Dispatch(methodName, false, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Dispatch(methodName, true, value, options); }
-		void Dispatch(string methodName, bool hasArg, object value, SendMessageOptions options)
-		{
-			if (!Send(methodName, hasArg, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
+		public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, false, null); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, true, value); }
 
 		// Calls the method on every MonoBehaviour of this object (disabled ones too, as Unity does).
-		internal bool Send(string methodName, bool hasArg = false, object value = null)
+		internal void Send(string methodName, bool hasArg, object value)
 		{
 			if (m_destroyed || !activeInHierarchy)
-				return false;
-			bool found = false;
+				return;
 			foreach (var c in m_components.ToArray())
 				if (c is MonoBehaviour b && !b.m_destroyed)
-					found |= PlayerLoop.Call(b, methodName, hasArg, value);
-			return found;
+					PlayerLoop.Call(b, methodName, hasArg, value);
 		}
 
 		public static GameObject Find(string name)
@@ -145,15 +133,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
 		internal virtual void OnAdded() { }
 
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 	}
 
@@ -171,7 +156,6 @@ namespace UnityEngine
 					PlayerLoop.Refresh(b);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -181,8 +165,6 @@ namespace UnityEngine
 		internal override void OnAdded() { PlayerLoop.s_behaviours.Add(this); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_done = true; }
-		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
 	}
 
 	public class YieldInstruction { }

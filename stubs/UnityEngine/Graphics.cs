@@ -25,7 +25,6 @@ namespace UnityEngine
 		}
 		public static Camera current { get { return main; } }
 		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		// Half extents of the view at distance 1 (perspective) or of the view (orthographic).
 		Vector2 HalfView(float depth)

@@ -40,8 +40,6 @@ namespace UnityEngine
 		public Collider2D collider { get; set; }
 		public Vector2 point { get; set; }
 		public Vector2 normal { get; set; }
-		public float distance { get; set; }
-		public float fraction { get; set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
@@ -90,18 +88,17 @@ namespace UnityEngine
 					hit.point = centre + hit.normal * r;
 				}
 				if (t < bestDistance) {
-					bestDistance = hit.distance = t;
-					hit.fraction = distance > 0 ? t / distance : 0;
+					bestDistance = t;
 					best = hit;
 				}
 			}
 			return best;
 		}
 
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
+		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
 		{
 			var found = new List<Collider2D>();
-			foreach (var c in Live(layerMask))
+			foreach (var c in Live(DefaultRaycastLayers))
 				if ((c.Centre - point).magnitude <= radius + c.WorldRadius)
 					found.Add(c);
 			return found.ToArray();

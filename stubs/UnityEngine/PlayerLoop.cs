@@ -190,18 +190,17 @@ namespace UnityEngine
 		}
 
 		// Calls the message if the behaviour has it; what it throws is printed and the loop goes on.
-		internal static bool Call(MonoBehaviour b, string name, bool hasArg = false, object arg = null)
+		internal static void Call(MonoBehaviour b, string name, bool hasArg = false, object arg = null)
 		{
 			var m = Method(b.GetType(), name, hasArg);
 			if (m == null)
-				return false;
+				return;
 			try {
 				if (m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null) is IEnumerator routine)
 					StartCoroutine(b, routine);
 			} catch (Exception e) {
 				Debug.LogException(e);
 			}
-			return true;
 		}
 
 		// Brings a behaviour's Awake/OnEnable/OnDisable up to date with its object's state.
@@ -244,13 +243,6 @@ namespace UnityEngine
 				Step(c);
 			}
 			return c;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (var c in s_coroutines)
-				if (c.m_owner == (object)owner)
-					c.m_done = true;
 		}
 
 		// Runs a coroutine to its next yield: null (next frame), WaitForSeconds (scaled time), WaitForEndOfFrame, a Coroutine or a nested IEnumerator.

@@ -9,7 +9,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 
 	public interface ISocialPlatform
@@ -22,10 +21,8 @@ namespace UnityEngine.SocialPlatforms
 
 	public class LocalUser : ILocalUser
 	{
-		public virtual bool authenticated { get; protected set; }
 		public virtual void Authenticate(Action<bool> callback)
 		{
-			authenticated = true;
 			callback?.Invoke(true);
 		}
 	}

@@ -16,13 +16,10 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static int frameCount { get; internal set; }
 		public static float time { get { return (float)(s_inFixedStep ? s_fixedTime : s_time); } }
-		public static float fixedTime { get { return (float)s_fixedTime; } }
 		public static float deltaTime { get { return s_inFixedStep ? fixedDeltaTime : s_deltaTime; } }
-		public static float unscaledTime { get { return (float)s_unscaledTime; } }
-		public static float realtimeSinceStartup { get { return (float)s_unscaledTime; } }
 	}
 
-	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
+	public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }
 
 	public static class Screen
 	{
@@ -68,7 +65,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
-		public static void LogWarning(object message) { Console.WriteLine("WARNING: " + (message ?? "Null")); }
 		public static void LogError(object message) { Console.WriteLine("ERROR: " + (message ?? "Null")); }
 
 		// EXCEPTION: <Type>: <message> at <first stack frame of the game's own code>
@@ -91,8 +87,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public enum FullScreenMovieControlMode { CancelOnInput }
+	public enum FullScreenMovieScalingMode { AspectFill }
 
 	public static class Handheld
 	{

@@ -13,10 +13,8 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 
-		public void SetParent(Transform parent, bool worldPositionStays = true)
+		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
