@@ -121,5 +121,13 @@ public sealed class Session : IDisposable
 		return output;
 	}
 
-	public void Dispose() => m_process.Dispose();
+	public void Dispose()
+	{
+		if (!m_process.HasExited)
+		{
+			Input.Close();
+			m_process.WaitForExit(10000);
+		}
+		m_process.Dispose();
+	}
 }
