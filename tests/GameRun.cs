@@ -77,10 +77,11 @@ public sealed class Session : IDisposable
 	}
 
 	/// <summary>
-	/// The objects that look printed, by kind, at their screen position.
+	/// The objects that look printed, of one kind or all, at their screen position.
 	/// </summary>
-	public static List<(string kind, int x, int y)> Objects(string look) =>
-		s_object.Matches(look).Select(m => (m.Groups[1].Value, int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value))).ToList();
+	public static List<(string kind, int x, int y)> Objects(string look, string kind = null) =>
+		s_object.Matches(look).Select(m => (m.Groups[1].Value, int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value)))
+			.Where(o => kind == null || o.Item1 == kind).ToList();
 
 	/// <summary>
 	/// Plays as a simple player would until what it has printed satisfies done: a throw straight up
@@ -98,7 +99,7 @@ public sealed class Session : IDisposable
 			all.Append(look);
 			var objects = Objects(look);
 			var pot = objects.FirstOrDefault(o => o.kind == "BonusTofu" && o.x > 0 && o.x < 720);
-			var mobs = objects.Where(o => o.kind == "Mob").OrderBy(o => o.y).ToList();
+			var mobs = Session.Objects(look, "Mob").OrderBy(o => o.y).ToList();
 			if (pot.kind != null && !potSeen)
 			{
 				potSeen = true;

@@ -6,7 +6,7 @@ public class PlayJobTests
 	const string ToPlay = "wait 1; tap button; wait 2; tap button01; wait 2; tap skip; wait 6";
 
 	static List<(string kind, int x, int y)> Tofus(string look) =>
-		Session.Objects(look).Where(o => o.kind == "Tofu").OrderBy(o => o.x).ToList();
+		Session.Objects(look, "Tofu").OrderBy(o => o.x).ToList();
 
 	static (string kind, int x, int y) Highest(string look) => Tofus(look).MaxBy(o => o.y);
 
@@ -18,7 +18,7 @@ public class PlayJobTests
 		Assert.Contains("sound Come_Get_Some", output);
 		Assert.Contains("HUD/score/score/scoreText = 0", output);
 		Assert.Contains("HUD/wave/wave/waveText = WAVE 1", output);
-		Assert.Equal(new[] { 281, 360, 439 }, Session.Objects(output).Where(o => o.kind == "Tofu").Select(o => o.x));
+		Assert.Equal(new[] { 281, 360, 439 }, Session.Objects(output, "Tofu").Select(o => o.x));
 	}
 
 	[Fact]
@@ -34,7 +34,7 @@ public class PlayJobTests
 		Assert.InRange(thrown.y, 300, 1280);
 		Assert.InRange(thrown.x, 230, 330);
 		Assert.Equal(new[] { 360, 439 }, Tofus(output).Where(o => o.y < 80).Select(o => o.x));
-		Assert.All(Session.Objects(game.Do("wait 4; look")).Where(o => o.kind == "Tofu"), tofu => Assert.Equal(70, tofu.y));
+		Assert.All(Session.Objects(game.Do("wait 4; look"), "Tofu"), tofu => Assert.Equal(70, tofu.y));
 	}
 
 	[Fact]
@@ -74,8 +74,8 @@ public class PlayJobTests
 		game.Do(ToPlay);
 		game.Fight(o => o.Contains("sound Tofu_Die") || o.Contains("sound Tofu_Electric_Death"));
 
-		var before = Session.Objects(game.Do("wait 0.5; look")).Where(o => o.kind == "Mob");
-		var after = Session.Objects(game.Do("wait 0.5; look")).Where(o => o.kind == "Mob");
+		var before = Session.Objects(game.Do("wait 0.5; look"), "Mob");
+		var after = Session.Objects(game.Do("wait 0.5; look"), "Mob");
 		Assert.NotEqual(before, after);
 	}
 
@@ -86,16 +86,16 @@ public class PlayJobTests
 		game.Do(ToPlay);
 
 		var output = game.Fight(o => o.Contains("sound Dofus_Bonus"), potDelay: 0.25);
-		Assert.All(Session.Objects(output).Where(o => o.kind == "Mob"), mob => Assert.Contains(mob.x, new[] { 122, 360, 598 }));
+		Assert.All(Session.Objects(output, "Mob"), mob => Assert.Contains(mob.x, new[] { 122, 360, 598 }));
 		// The group's spawner counts as living until its last mob is out: the pot comes after.
 		Assert.InRange(output.LastIndexOf("Spawner(Clone)"), 0, output.IndexOf("BonusTofu(Clone)"));
 		Assert.Contains("sound Pot_Smash", output);
 
 		output = game.Do("wait 4; look");
 		Assert.Contains("HUD/wave/wave/waveText = WAVE 2", output);
-		Assert.Contains(Session.Objects(output), o => o.kind == "Mob");
+		Assert.NotEmpty(Session.Objects(output, "Mob"));
 		output = game.Do("tap dofus; look");
 		Assert.Contains("sound Dofus_Launch\nsound Mob_Die_Gen", output);
-		Assert.DoesNotContain(Session.Objects(output), o => o.kind == "Mob");
+		Assert.Empty(Session.Objects(output, "Mob"));
 	}
 }

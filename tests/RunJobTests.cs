@@ -8,7 +8,7 @@ public class RunJobTests
 	const string ToPlay = "wait 1; tap button; wait 2; tap button01; wait 2; tap skip; wait 6";
 
 	static IEnumerable<(string kind, int x, int y)> Mobs(string look) =>
-		Session.Objects(look).Where(o => o.kind == "Mob");
+		Session.Objects(look, "Mob");
 
 	[Fact]
 	public void TutorialStepsThenLastPressStartsTheGame()
@@ -64,7 +64,7 @@ public class RunJobTests
 		var output = game.Do("tap buttonRestart; wait 8; look");
 		Assert.Contains("sound Come_Get_Some", output);
 		Assert.Contains("HUD/score/score/scoreText = 0", output);
-		Assert.Equal(3, Session.Objects(output).Count(o => o.kind == "Tofu" && o.y == 70));
+		Assert.Equal(3, Session.Objects(output, "Tofu").Count(o => o.y == 70));
 		Assert.NotEmpty(Mobs(output));
 
 		output = game.Do("wait 40; look");
@@ -95,7 +95,7 @@ public class RunJobTests
 		using var game = new GameRun().Returning().Start();
 		game.Do(ToPlay);
 
-		var paused = Mobs(game.Do("tap restart; wait 0.5; look")).ToList();
+		var paused = Mobs(game.Do("tap restart; wait 0.5; look"));
 		Assert.Equal(paused, Mobs(game.Do("wait 2; look")));
 		Assert.Equal("sound Int_Desacivate\n", game.Do("tap sound; tap music; wait 0.5"));
 		Assert.NotEqual(paused, Mobs(game.Do("tap close; wait 1; look")));
