@@ -61,8 +61,12 @@ public class GameHandler
 		GoToPhase(LoopPhaseType.MainMenu);
 	}
 
+	/// <summary>
+	/// Leaves the run for the collection; the run's objects are cleared as for the main menu.
+	/// </summary>
 	public void GoToCollection()
 	{
+		ClearRun();
 		GoToPhase(LoopPhaseType.Collection);
 	}
 
