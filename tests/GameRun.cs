@@ -84,6 +84,21 @@ public sealed class Session : IDisposable
 			.Where(o => kind == null || o.Item1 == kind).ToList();
 
 	/// <summary>
+	/// A look a few seconds into a fresh run: its countdown, score 0, WAVE 1, the three tofus on the
+	/// ground and new mobs, none of them left on the ground by the run before.
+	/// </summary>
+	public static void AssertFreshRun(string look)
+	{
+		Assert.Contains("sound Come_Get_Some", look);
+		Assert.Contains("HUD/score/score/scoreText = 0", look);
+		Assert.Contains("HUD/wave/wave/waveText = WAVE 1", look);
+		Assert.Equal(new[] { 70, 70, 70 }, Objects(look, "Tofu").Select(o => o.y));
+		var mobs = Objects(look, "Mob");
+		Assert.NotEmpty(mobs);
+		Assert.DoesNotContain(mobs, mob => mob.y < 200);
+	}
+
+	/// <summary>
 	/// Plays as a simple player would until what it has printed satisfies done: a throw straight up
 	/// ahead of a bonus pot on screen (after waiting potDelay seconds; it comes in from the side it
 	/// is nearer), else under the lowest mob.

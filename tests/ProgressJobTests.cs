@@ -122,20 +122,11 @@ public class ProgressJobTests
 		Assert.Contains("GameOver/score/scoreTitle = SCORE", game.Do("wait 50; look"));
 
 		// With no collection in this loop, GO TO COLLECTION starts a fresh run, on either end screen.
-		AssertFreshRun(game.Do("tap buttonBack; wait 8; look"));
+		Session.AssertFreshRun(game.Do("tap buttonBack; wait 8; look"));
 		output = game.Fight(o => o.Contains("music Victory"), steps: 300) + game.Do("wait 5; look");
 		Assert.Contains("GameFinished/victory/label = VICTORY!", output);
-		AssertFreshRun(game.Do("tap buttonBack; wait 8; look"));
+		Session.AssertFreshRun(game.Do("tap buttonBack; wait 8; look"));
 		Assert.DoesNotContain("StartScreen", output);
 		Assert.DoesNotContain("EXCEPTION", output);
-	}
-
-	private static void AssertFreshRun(string look)
-	{
-		Assert.Contains("sound Come_Get_Some", look);
-		Assert.Contains("HUD/score/score/scoreText = 0", look);
-		Assert.Contains("HUD/wave/wave/waveText = WAVE 1", look);
-		Assert.Equal(3, Session.Objects(look, "Tofu").Count);
-		Assert.DoesNotContain(Session.Objects(look, "Mob"), mob => mob.y < 200);
 	}
 }

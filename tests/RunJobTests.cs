@@ -61,13 +61,9 @@ public class RunJobTests
 		var score = Regex.Match(game.Do("wait 40; look"), @"GameOver/score/buttonLabel = ([1-9]\d*)\n").Groups[1].Value;
 		Assert.NotEmpty(score);
 
-		var output = game.Do("tap buttonRestart; wait 8; look");
-		Assert.Contains("sound Come_Get_Some", output);
-		Assert.Contains("HUD/score/score/scoreText = 0", output);
-		Assert.Equal(3, Session.Objects(output, "Tofu").Count(o => o.y == 70));
-		Assert.NotEmpty(Mobs(output));
+		Session.AssertFreshRun(game.Do("tap buttonRestart; wait 8; look"));
 
-		output = game.Do("wait 40; look");
+		var output = game.Do("wait 40; look");
 		Assert.Contains("GameOver/score/buttonLabel = 0", output);
 		Assert.Contains("GameOver/score/bestScore = Best : " + score + "\n", output);
 	}
