@@ -97,17 +97,24 @@ public class CameraController : MonoBehaviour {
 
 	private void OnPhaseStart( LoopPhaseType phasetype ) {
 		// Cleared so a new phase never follows a tofu from the previous one.
+		if(m_attackingTofu != null)
+			m_attackingTofu.StateManager.StateChanged -= OnAttackingTofuStateChanged;
 		m_attackingTofu = null;
 		switch ( phasetype ) {
 			case LoopPhaseType.Tutorial:
 			case LoopPhaseType.CountDown:
 			case LoopPhaseType.Gameplay:
+				// Removed first, so that the handler is added once however many phases start.
+				TofuGroupManager.Instance.TofuAttackStart -= OnTofuAttackStart;
 				TofuGroupManager.Instance.TofuAttackStart += OnTofuAttackStart;
 				break;
 		}
 	}
 
 	private void OnTofuAttackStart( TofuBehaviour tofu ) {
+		// A tofu followed until now is let go, with its listener.
+		if(m_attackingTofu != null)
+			m_attackingTofu.StateManager.StateChanged -= OnAttackingTofuStateChanged;
 		m_attackingTofu = tofu;
 		// Removed once the tofu leaves Attack, and the camera then stops leaning toward it.
 		this.m_attackingTofu.StateManager.StateChanged += OnAttackingTofuStateChanged;
@@ -218,6 +225,10 @@ public class CameraController : MonoBehaviour {
 			ylerp = m_xLerpValue;
 		}
 
+		// The lean added last frame is taken off first, so the lerp starts from the drag-driven
+		// position and the lean does not pile up.
+		this.transform.position -= m_attackingTofuOffset;
+
 		//lerp between current pos and target pos
         var x = Mathf.Lerp(this.transform.position.x, this.m_xTarget, this.m_xLerpValue);
         // Because a fixed fraction is applied each frame, the catch-up speed depends on frame
@@ -247,7 +258,8 @@ public class CameraController : MonoBehaviour {
 			tofuOffset = new Vector2 (xRatio * m_attackingTofuXOffsetMax, yRatio * m_attackingTofuYOffsetMax);
 		}
 		m_attackingTofuOffset = Vector3.Lerp (m_attackingTofuOffset, tofuOffset, m_attackingTofuLerp);
-		// Added on top of the drag-driven position after that position is set.
+		// Added on top of the drag-driven position after that position is set, and taken off
+		// again next frame.
 		this.transform.position += m_attackingTofuOffset;
 	}
 }

@@ -30,6 +30,10 @@ public class GlobalConstants : MonoBehaviour
 		}
 	}
 
+	void Awake() {
+		m_rightBorder = Screen.width;
+	}
+
 	#region Tofu constants
 	[SerializeField]
 	private TofuDefinition m_tofuDefinition;
@@ -172,10 +176,10 @@ public class GlobalConstants : MonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// Set from the screen width when the component is created. The left and top borders start at 0
+	/// Set from the screen width when the component wakes. The left and top borders start at 0
 	/// until something sets them.
 	/// </summary>
-	private float m_rightBorder = Screen.width;
+	private float m_rightBorder;
 	public float RightBorder {
 		get {
 			return m_rightBorder;

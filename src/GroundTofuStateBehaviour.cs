@@ -178,9 +178,9 @@ public class GroundTofuStateBehaviour : TofuStateBehaviour
     {
         rigidbody2D.velocity = Vector2.zero;
         
-        // Covers 10% of the remaining distance each step, so walking slows near the target and
-        // ends within 0.05.
-        transform.position = Vector3.Lerp(transform.position, m_targetPosition, 0.1f);
+        // Covers the walk speed's share of the remaining distance each step, so walking slows
+        // near the target and ends within 0.05.
+        transform.position = Vector3.Lerp(transform.position, m_targetPosition, WalkSpeed);
 
         if( Vector3.Distance(transform.position, m_targetPosition) < 0.05f )
         {

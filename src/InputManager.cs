@@ -98,7 +98,7 @@ public class InputManager : MonoBehaviour
 		if( !Camera.main.orthographic )
 			return Camera.main.ScreenToWorldPoint( new Vector3( m_myTouch[fingerNum].position.x, m_myTouch[fingerNum].position.y, -Camera.main.transform.position.z ) );
 		else
-			return Camera.main.ScreenToWorldPoint( -new Vector3( m_myTouch[fingerNum].position.x, -m_myTouch[fingerNum].position.y, Camera.main.transform.position.z ) );
+			return Camera.main.ScreenToWorldPoint( -new Vector3( -m_myTouch[fingerNum].position.x, -m_myTouch[fingerNum].position.y, Camera.main.transform.position.z ) );
 	}
 
 	private IEnumerable<Collider2D> GetOverlappingColliders(int fingerNum) {

@@ -61,11 +61,20 @@ public class StatsManager
 	}
 
 	/// <summary>
-	/// Clears every PlayerPrefs key, so achievement statuses are wiped along with the stats.
+	/// Clears every PlayerPrefs key, so achievement statuses are wiped along with the stats. The
+	/// stats and statuses held in memory are zeroed too, so the next save does not write them back.
 	/// </summary>
 	public void ResetVariables()
 	{
 		PlayerPrefs.DeleteAll();
+		foreach(Stat stat in m_statList)
+		{
+			stat.Value = 0;
+		}
+		foreach(Achievement achievement in AchievementsManager.Instance.AchievementsList)
+		{
+			achievement.UnlockedStatus = 0;
+		}
 	}
 
 	/// <summary>

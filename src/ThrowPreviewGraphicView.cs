@@ -323,10 +323,10 @@ public class ThrowPreviewGraphicView : MonoBehaviour
     {
         //fetch all particles , update their rotation and re apply it
         m_contactPreviewGOsPartSystem[j].startRotation = Mathf.Deg2Rad * angle;
-        m_contactPreviewGOsPartSystem[j].GetParticles(m_particles);
-        for (int i = 0; i < m_particles.Length; i++)
+        int count = m_contactPreviewGOsPartSystem[j].GetParticles(m_particles);
+        for (int i = 0; i < count; i++)
             m_particles[i].rotation = angle;
-        m_contactPreviewGOsPartSystem[j].SetParticles(m_particles, m_particles.Length);
+        m_contactPreviewGOsPartSystem[j].SetParticles(m_particles, count);
     }
 
     RaycastHit2D GetMobRaycast(Vector2 origin, Vector2 direction)

@@ -87,7 +87,8 @@ public class TofuGraphicView : SWFAnimatedView {
 
 	/// <summary>
 	/// The clip is started only when none is playing and the flag is clear. The flag keeps a clip
-	/// that has not reported IsPlaying yet from being started twice.
+	/// that has not reported IsPlaying yet from being started twice; Update clears it once the clip
+	/// is no longer playing.
 	/// </summary>
 	void PlayFlapWingsSFX(){
 		if (m_flapWingsSfx != null && m_flapWingsSfx.IsPlaying())
@@ -135,6 +136,9 @@ public class TofuGraphicView : SWFAnimatedView {
 				m_flapWingsSfxPlaying = false;
 				}
 			}
+		} else {
+			// The clip has ended on its own, so the next float or charge plays it again.
+			m_flapWingsSfxPlaying = false;
 		}
 	}
 
@@ -147,8 +151,7 @@ public class TofuGraphicView : SWFAnimatedView {
 		PlayAnim(m_graphicDefinition.DeadElec, 1.0f, false, false);
 		TimeManipulator.Instance.StartStopFrame(m_tofu.Definition.ImpactStopFrame);
 		
-		// The sprite's Z drops by 0.5 on death. The effect goes at 0.45 below the old Z, which
-		// sits 0.05 above the new sprite Z.
+		// The sprite's Z drops by 0.5 on death. The effect goes at 0.45 below the new sprite Z.
 		transform.SetLocalPositionZ(transform.localPosition.z - 0.5f);
 		CreateFXAtPosition( m_graphicDefinition.DeadElecFx, 
 			new Vector3(transform.position.x, transform.position.y, transform.localPosition.z - 0.45f));

@@ -158,8 +158,8 @@ public class TofuGroupManager : MonoBehaviour
         }
 
         // Shifts later slots down one place and empties the last. With three fingers and fingerNum
-        // 0, slot 1 moves to 0, slot 2 to 1, and slot 2 becomes null, so slot indexes no longer
-        // match the fingers that filled them.
+        // 0, slot 1 moves to 0, slot 2 to 1, and slot 2 becomes null, as PlayerController shifts
+        // its own slots when a throw fires.
         for (int i = fingerNum; i < m_attackingTofu.Length - 1; i++)
         {
             m_attackingTofu[i] = m_attackingTofu[i+1];

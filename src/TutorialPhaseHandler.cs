@@ -12,8 +12,8 @@ public class TutorialPhaseHandler : ILoopPhaseHandler {
     }
 
     /// <summary>
-    /// Spawns characters here so the tutorial has them. Countdown then finds them and skips its own
-    /// spawn.
+    /// Spawns characters here, unless some are already there, so the tutorial has them. Countdown
+    /// then finds them and skips its own spawn.
     /// </summary>
     public void Start(string jsonParameters) {
         MovieClipPlayer.preloadSWF("Art/GUI/Tuto.swf", true);
@@ -21,25 +21,23 @@ public class TutorialPhaseHandler : ILoopPhaseHandler {
 
         var tofu = UnityEngine.Object.FindObjectOfType<TofuBehaviour>();
 
-        if (tofu != null) {
-            return;
-        }
-
-        for (var characterIndex = 0; characterIndex < m_gameDefinition.CharacterNumber; ++characterIndex) {
-            // Same layout as the countdown: 1 unit apart, centred on the initial position.
-            var offset = 1f;
-            var instance = TaskManager.Instance.NewObject(
-                    m_gameDefinition.CharacterPrefab,
-                    m_gameDefinition.CharacterInitPosition
-                        - Vector3.right * ((m_gameDefinition.CharacterNumber - 1) * offset / 2.0f)
-                        + Vector3.right * characterIndex * offset,
-                    Quaternion.identity
-                );
-            GameManager.Instance.GameHandler.AddToInstances(instance);
+        if (tofu == null) {
+            for (var characterIndex = 0; characterIndex < m_gameDefinition.CharacterNumber; ++characterIndex) {
+                // Same layout as the countdown: 1 unit apart, centred on the initial position.
+                var offset = 1f;
+                var instance = TaskManager.Instance.NewObject(
+                        m_gameDefinition.CharacterPrefab,
+                        m_gameDefinition.CharacterInitPosition
+                            - Vector3.right * ((m_gameDefinition.CharacterNumber - 1) * offset / 2.0f)
+                            + Vector3.right * characterIndex * offset,
+                        Quaternion.identity
+                    );
+                GameManager.Instance.GameHandler.AddToInstances(instance);
+            }
         }
 
         // Players who have seen the tutorial or played before skip straight past it, after
-        // spawning.
+        // spawning or finding the characters.
         if (GameManager.Instance.GameHandler.TotuViewed || GameManager.Instance.GameHandler.FirstGamePlayed) {
             GameManager.Instance.GameHandler.AdvanceToNextPhase(string.Empty);
         }

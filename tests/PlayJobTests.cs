@@ -34,7 +34,12 @@ public class PlayJobTests
 		Assert.InRange(thrown.y, 300, 1280);
 		Assert.InRange(thrown.x, 230, 330);
 		Assert.Equal(new[] { 360, 439 }, Tofus(output).Where(o => o.y < 80).Select(o => o.x));
-		Assert.All(Session.Objects(game.Do("wait 4; look"), "Tofu"), tofu => Assert.Equal(70, tofu.y));
+		var landed = Session.Objects(game.Do("wait 4; look"), "Tofu");
+		Assert.All(landed, tofu => Assert.Equal(70, tofu.y));
+
+		// Thrown again, the same tofu flaps its wings again as it charges.
+		int x = landed.Single(tofu => tofu.x != 360 && tofu.x != 439).x;
+		Assert.Contains("sound Flap_Wings\nsound Shoot", game.Do($"touch {x} 300; move {x} 600; wait 1; release; wait 0.1"));
 	}
 
 	[Fact]
