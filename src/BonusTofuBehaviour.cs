@@ -36,8 +36,12 @@ public class BonusTofuBehaviour : CharacterBehaviour
 	{
 		m_definition = GlobalConstants.Instance.BonusTofuDefinition;
 		m_bonusDurationLeft = m_definition.BonusTypeDuration;
-		// Random start index. The current bonus type is only assigned at the first rotation.
+		// Random start index; its entry is the current bonus type until the first rotation.
 		m_currentBonusTypeIndex = UnityEngine.Random.Range(0, m_definition.BonusTypes.Count);
+		if (m_definition.BonusTypes.Count > 0)
+		{
+			m_currentBonusType = GetCurrentBonusType();
+		}
 		base.Awake();
 		InitStates();
 		InitGraphicView();

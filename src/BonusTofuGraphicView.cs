@@ -26,7 +26,7 @@ public class BonusTofuGraphicView : SWFAnimatedView
 		switch (m_bonusTofu.GetState())
 		{
 		case BonusTofuState.Move:
-			PlayAnim(m_graphicDefinition.Float, 1f, true);
+			PlayAnim(m_graphicDefinition.Move, 1f, true);
 			break;
 		case BonusTofuState.Explode:
 			PlayAnim(m_graphicDefinition.Float, 1f, true);

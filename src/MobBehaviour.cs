@@ -108,13 +108,14 @@ public class MobBehaviour : CharacterBehaviour
     }
 
     /// <summary>
-    /// Called on every spawn or reuse. Clears the bomb flag and velocity, records the position,
-    /// applies scales, restores Hp and enters the default state, then registers with
-    /// MobGroupManager, which ignores duplicates.
+    /// Called on every spawn or reuse. Clears the bomb flag, the time outside and velocity,
+    /// records the position, applies scales, restores Hp and enters the default state, then
+    /// registers with MobGroupManager, which ignores duplicates.
     /// </summary>
     public void SetDefinition(MobDefinition definition, bool initComponents = true)
     {
         m_explodeByBomb = false;
+        m_outsideDuration = 0;
 		
 		// PreviousPosition is reset so a recycled mob starts from its new spawn point, not where
 		// it last died.
@@ -199,9 +200,7 @@ public class MobBehaviour : CharacterBehaviour
 
             if (m_outsideDuration >= m_outsideDurationMax)
             {
-                // KillMob only deactivates the object and does not raise MobDeadEvent, so
-                // MobGroupManager keeps tracking this mob.
-                MobPoolManager.Instance.KillMob(gameObject);
+                Die();
             }
         }
         else

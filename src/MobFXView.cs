@@ -74,7 +74,8 @@ public class MobFXView : MonoBehaviour
             // Coin count scales with carried score, chain and multiplier, divided by 5 and rounded
             // up. Example: 10 × 2 × 1 / 5 = 4 coins.
             var chainValue = Mathf.CeilToInt(m_mob.Scoring.ScoreCarried*m_mob.Scoring.ChainValue*ScoringManager.Instance.MultiplyFactor/5);
-            go.GetComponent<ParticleSystem>().maxParticles = chainValue; 
+            if (go != null)
+                go.GetComponent<ParticleSystem>().maxParticles = chainValue; 
             
             // Coin sound tier follows the coin count: up to 10, up to 30, then above.
             if(chainValue <= 10)
@@ -115,6 +116,8 @@ public class MobFXView : MonoBehaviour
     {
         if (m_mob.IsInState(MobState.Smash))
         {
+            if (m_smashTrail != null)
+                Destroy(m_smashTrail);
             m_smashTrail = CreateFXAtMobPosition(m_fxDefinition.SmashTrail);
         }
         else if (m_mob.IsInState(MobState.GameOver))

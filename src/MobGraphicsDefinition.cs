@@ -140,14 +140,11 @@ public class MobGraphicsDefinition : ScriptableObject
         }
     }
 
-    /// <summary>
-    /// The getter joins the URI with itself, so it does not return the value the setter stored.
-    /// </summary>
     public string SwfUri
     {
         get
         {
-            return m_swfUri + ":" + m_swfUri;
+            return m_swfUri;
         }
         set
         {

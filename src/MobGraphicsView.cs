@@ -66,6 +66,7 @@ public class MobGraphicsView : SWFAnimatedView
         // Integer overload of Random.Range, so the per-step spin is a whole number of degrees from
         // -20 to 19.
         m_bounceRotationSpeed = Random.Range(-20,20);
+        m_pinataSpawn = false;
 
         if (m_mob.GetState() == MobState.Move )
         {
@@ -95,6 +96,7 @@ public class MobGraphicsView : SWFAnimatedView
                 if( m_pinataSpawn )
                 {
                     OnFarToNearTransition();
+                    m_pinataSpawn = false;
                 }
                 break;
             case MobState.Smash :
@@ -311,5 +313,6 @@ public class MobGraphicsView : SWFAnimatedView
         m_mob.FarToNearTransition -= OnFarToNearTransition;
         m_mob.MobCollisionWithStunContact -= OnMobKillContact;
         m_mob.MobCollisionWithKillContact -= OnMobKillContact;
+        m_mob.BounceHit -= OnBounceHit;
     }
 }

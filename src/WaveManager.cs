@@ -203,7 +203,7 @@ public class WaveManager : MonoBehaviour
                 m_canProceedTimeline = true;
                 SpawnTime = Time.time;
                 //lineCoolDown determined at spawn
-                m_cooldown = (m_isWaveEnd) ? SetCoolDown(m_isWaveEnd) : 0;
+                m_cooldown = (m_isWaveEnd) ? SetCoolDown(m_isWaveEnd) : (m_onWarmup) ? m_cooldown : 0;
                 m_isWaveEnd = false;
             }
         }
@@ -239,7 +239,8 @@ public class WaveManager : MonoBehaviour
             // The count is SetTotalSpawn's result, one more than the regular spawns. For example,
             // 3 fixed lines give 4: the count drops to 3 and 2, then to 1 (the final-line flag is
             // set), then to 0 after the final line, which ends the wave.
-            m_totalWaveSpawns--;
+            if (!m_onWarmup)
+                m_totalWaveSpawns--;
 
             if (m_totalWaveSpawns == 1)
                 m_inFinalLine = true;
@@ -255,7 +256,8 @@ public class WaveManager : MonoBehaviour
                 m_inFinalLine = false;
             }
 
-            m_cooldown = SetCoolDown();
+            if (!m_onWarmup)
+                m_cooldown = SetCoolDown();
         }
     }
 
@@ -417,7 +419,7 @@ public class WaveManager : MonoBehaviour
             StopTimeline();
         }
         // This is read after the increment, so it is the upcoming wave's cooldown.
-        m_waveCooldown = CurrentWave.CoolDown;
+        m_waveCooldown = m_waves[CurrentWaveNumber].CoolDown;
         SetNewWave();
     }
 

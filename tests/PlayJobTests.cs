@@ -85,6 +85,24 @@ public class PlayJobTests
 	}
 
 	[Fact]
+	public void PotSmashedBeforeItsFirstTurnGivesTheBonusDrawnForIt()
+	{
+		using var game = new GameRun().Returning().Start();
+		var look = game.Do(ToPlay + "; wait 0.3; look");
+		// Throws under the lowest mob, looking every 0.05 s until the pot comes in.
+		for (int step = 0; step < 600 && !look.Contains("BonusTofu"); step++)
+		{
+			var mob = Session.Objects(look, "Mob").OrderBy(o => o.y).FirstOrDefault();
+			look = game.Do((step % 12 == 0 && mob.kind != null ? $"touch {mob.x} 250; move {mob.x} 500; release; " : "") + "wait 0.05; look");
+		}
+
+		// Met at the right edge within its first half second, it gives the coins drawn for it, not an extra tofu.
+		var output = game.Do("touch 439 250; move 700 900; release; wait 0.5");
+		Assert.Contains("sound Pot_Smash", output);
+		Assert.Contains("sound Coin_Appear_Huge", output);
+	}
+
+	[Fact]
 	public void WavesFollowWithBonusPotBetweenAndBombClearsMobs()
 	{
 		using var game = new GameRun().Returning().Start();
