@@ -253,8 +253,8 @@ public class CollectionGUI : GUIScreen
 		
 		float dif = m_swipeStartPos.x - endPos.x;
 		
-		// Uses screen-position units, so nearly any horizontal movement passes. The direction sets
-		// the move: moving right (negative dif) goes to the previous card.
+		// Screen positions run from 0 to 1, so the finger must move a tenth of the screen width. The
+		// direction sets the move: moving right (negative dif) goes to the previous card.
 		if (Mathf.Abs(dif) > 0.1f)
 		{
 			float sign = Mathf.Sign(dif);
@@ -614,7 +614,7 @@ public class CollectionGUI : GUIScreen
 	///////////////////////////////////////////
 	private void ShowKeru(string text)
 	{
-		// The slider is hidden while a bubble shows. Nothing here makes it visible again.
+		// The slider is hidden while a bubble shows; hiding the bubble shows it again.
 		m_slider.Clip.alpha = 0.0f;
 		m_kerubim.PlayBeetween(1, 10, false);
 		TextField keruText = m_kerubim.Clip.GetClip("frame").GetText("label");
@@ -630,6 +630,7 @@ public class CollectionGUI : GUIScreen
 		if (m_keruShown)
 		{
 			m_kerubim.PlayBeetween(20, 30, false);
+			m_slider.Clip.alpha = 1.0f;
 			m_keruShown = false;
 		}
 	}
@@ -654,6 +655,7 @@ public class CollectionGUI : GUIScreen
 		if (m_keruinfoShown)
 		{
 			m_kerubim.PlayBeetween(50, 55, false);
+			m_slider.Clip.alpha = 1.0f;
 			m_keruinfoShown = false;
 		}
 	}

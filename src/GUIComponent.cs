@@ -149,6 +149,7 @@ public class GUIComponent
 		m_IsLooping = isLooping;
 		m_playMode = ButtonPlayMode.normal;
 		m_executeAtEnd = false;
+		m_executeEvent = false;
 		m_stopAnim = false;
 	}
 
@@ -162,6 +163,7 @@ public class GUIComponent
 		m_GUIObject = uiGameObject;
 		m_GUIMethod = onCompleteMethod;
 		m_executeAtEnd = true;
+		m_executeEvent = false;
 		m_index = -1;
 		m_stopAnim = false;
 	}
@@ -176,6 +178,7 @@ public class GUIComponent
 		m_GUIObject = uiGameObject;
 		m_GUIMethod = onCompleteMethod;
 		m_executeAtEnd = true;
+		m_executeEvent = false;
 		m_index = index;
 		m_stopAnim = false;
 	}
@@ -191,6 +194,7 @@ public class GUIComponent
 		m_eventMethod = eventMethod;
 		m_eventFrame = eventFrame;
 		m_executeEvent = true;
+		m_executeAtEnd = false;
 		m_index = -1;
 		m_stopAnim = false;
 	}
@@ -245,6 +249,7 @@ public class GUIComponent
 		m_GUIObject = uiGameObject;
 		m_GUIMethod = onCompleteMethod;
 		m_executeAtEnd = true;
+		m_index = -1;
 		m_stopAnim = false;
 	}
 

@@ -188,6 +188,12 @@ public class GameFinishedGUI : GUIScreen
 		GameManager.Instance.GameHandler.GameIsFinished = true;
 	}
 	
+	public override void OnDestroy()
+	{
+		base.OnDestroy();
+		AchievementsManager.Instance.OnAchievementUnlocked -= ShowKerubim;
+	}
+	
 	void OnButtonTouch(ButtonDefinition button)
 	{
 		// Buttons do nothing until OnMainEnd has run.

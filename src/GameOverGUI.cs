@@ -153,6 +153,12 @@ public class GameOverGUI : GUIScreen
 		}		
 	}
 	
+	public override void OnDestroy()
+	{
+		base.OnDestroy();
+		AchievementsManager.Instance.OnAchievementUnlocked -= ShowKerubim;
+	}
+	
 	void OnButtonTouch(ButtonDefinition button)
 	{
 		// Touches are ignored until OnMainEnd has enabled input.

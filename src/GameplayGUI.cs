@@ -151,7 +151,8 @@ public class GameplayGUI : GUIScreen {
 		ScoringManager.Instance.ChainReset += OnChainReset;
 		ScoringManager.Instance.MultiplyFactorChanged += OnMultiplyFactorChanged;
 		
-		// This handler and the two bomb handlers are never removed in OnDestroy.
+		// The two bomb handlers stay after OnDestroy: the bomb controller is destroyed with the run,
+		// and SetBombEnabled needs a subscriber until then.
 		AchievementsManager.Instance.OnAchievementUnlocked += ShowKerubim;
 		
 		BombController.Instance.OnBombEnabled += OnBombEnabled;
@@ -351,6 +352,7 @@ public class GameplayGUI : GUIScreen {
 		ScoringManager.Instance.NewChain -= OnNewChain;
 		ScoringManager.Instance.ChainReset -= OnChainReset;
 		ScoringManager.Instance.MultiplyFactorChanged -= OnMultiplyFactorChanged;
+		AchievementsManager.Instance.OnAchievementUnlocked -= ShowKerubim;
 	}
 	
 	private void OnBombEnabled()

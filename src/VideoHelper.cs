@@ -51,7 +51,7 @@ public class VideoHelper : MonoBehaviour
 		// Without a fade object the trailer starts at once even when a fade length is given.
 		if ( fadeInLength > 0 && m_GUIFadeToBlack != null )
 		{
-			m_GUIFadeToBlack.StartFadeIn( 1, OnFadeInEnd, false );
+			m_GUIFadeToBlack.StartFadeIn( fadeInLength, OnFadeInEnd, false );
 		}
 		else
 		{

@@ -43,7 +43,9 @@ public class ProgressJobTests
 
 		Assert.Contains("report progress YOUR_ACHIEVEMENT_ID_1 100\nsound Int_Card_Reveal", game.Do("tap locks; wait 2"));
 		Assert.Contains("ach_chain01\tint\t2", run.Prefs);
+		Assert.DoesNotContain("no clip to tap", game.Do("tap slider"));
 		Assert.Contains("CollectionScreen/keru/info/label = From this dance", game.Do("tap locks; wait 1; look"));
+		Assert.DoesNotContain("no clip to tap", game.Do("tap back; wait 1; tap slider"));
 	}
 
 	[Fact]
