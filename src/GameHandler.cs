@@ -24,7 +24,7 @@ public class GameHandler
 	private GameObject m_dofusObject;
 
 	private bool m_firstGamePlayed;
-	private bool m_totuViewed;
+	private bool m_tutorialViewed;
 	private bool m_gameIsFinished;
 	private bool m_soundOn;
 	private bool m_musicOn;
@@ -205,10 +205,10 @@ public class GameHandler
 		set { m_firstGamePlayed = value; }
 	}
 
-	public bool TotuViewed
+	public bool TutorialViewed
 	{
-		get { return m_totuViewed; }
-		set { m_totuViewed = value; }
+		get { return m_tutorialViewed; }
+		set { m_tutorialViewed = value; }
 	}
 
 	public bool GameIsFinished

@@ -38,14 +38,14 @@ public class TutorialPhaseHandler : ILoopPhaseHandler {
 
         // Players who have seen the tutorial or played before skip straight past it, after
         // spawning or finding the characters.
-        if (GameManager.Instance.GameHandler.TotuViewed || GameManager.Instance.GameHandler.FirstGamePlayed) {
+        if (GameManager.Instance.GameHandler.TutorialViewed || GameManager.Instance.GameHandler.FirstGamePlayed) {
             GameManager.Instance.GameHandler.AdvanceToNextPhase(string.Empty);
         }
     }
 
     public void Stop() {
         // Marks the tutorial as viewed even when it was skipped.
-        GameManager.Instance.GameHandler.TotuViewed = true;
+        GameManager.Instance.GameHandler.TutorialViewed = true;
         MovieClipPlayer.unloadSwf("Art/GUI/Tuto.swf");
     }
     
