@@ -229,23 +229,22 @@ public class ThrowPreviewGraphicView : MonoBehaviour
 
         for (int a = 0; a < contactPointsLength; a++)
         {
-            // Despite its name, direction holds the segment end point, not a vector.
-            Vector2 direction = m_contactPoints[a + 1];
-            Vector2 dirNorm = (direction - m_contactPoints[a]).normalized;
+            Vector2 endPoint = m_contactPoints[a + 1];
+            Vector2 dirNorm = (endPoint - m_contactPoints[a]).normalized;
 
             // Moves the first point 0.5 units along the path. This changes the list in place,
             // which is harmless because the list is cleared after drawing.
             if (a == 0)
                 m_contactPoints[a] = m_contactPoints[a] + dirNorm * 0.5f;
 
-            float distance = Vector2.Distance(m_contactPoints[a], direction);
+            float distance = Vector2.Distance(m_contactPoints[a], endPoint);
             // Cuts the segment so the total length stops at the cap. With a cap of 6, 4 already
             // drawn and a segment of 3, only 2 is drawn.
             bool lastPreviewQuad = (accumulatedDistance + distance > maxPreviewDistance);
             if (lastPreviewQuad)
             {
                 distance = maxPreviewDistance - accumulatedDistance;
-                direction = m_contactPoints[a] + dirNorm * distance;
+                endPoint = m_contactPoints[a] + dirNorm * distance;
             }
             
             float angle = dirNorm.Vector2ToAngle();
@@ -253,7 +252,7 @@ public class ThrowPreviewGraphicView : MonoBehaviour
             m_throwPreviewQuads[a].SetActive(true);
             // The quad is placed at the segment midpoint and scaled along x, so it spans both
             // ends.
-            m_throwPreviewQuads[a].transform.position = Vector3.Lerp(direction, m_contactPoints[a], 0.5f);
+            m_throwPreviewQuads[a].transform.position = Vector3.Lerp(endPoint, m_contactPoints[a], 0.5f);
             m_throwPreviewQuads[a].transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
             m_throwPreviewQuads[a].transform.localScale = m_throwPreviewQuads[a].transform.localScale.SetX( distance);
             // The texture repeats 1.5 times per unit, so the pattern keeps its size instead of
@@ -275,7 +274,7 @@ public class ThrowPreviewGraphicView : MonoBehaviour
 
                 if (a == m_contactMobTouchedIndex)
                 {
-                    m_contactPreviewGOs[a].transform.position = direction;
+                    m_contactPreviewGOs[a].transform.position = endPoint;
                     switch (m_contactMobType)
                     {
                         case ContactMobType.Hit:
@@ -296,7 +295,7 @@ public class ThrowPreviewGraphicView : MonoBehaviour
                     // Wall and ceiling markers snap to the screen border in screen space.
                     // WorldToScreenPoint keeps the depth, so the conversion back lands in the same
                     // plane.
-                    Vector3 point = Camera.main.WorldToScreenPoint(direction);
+                    Vector3 point = Camera.main.WorldToScreenPoint(endPoint);
                     if (a == m_contactCeilingTouchedIndex)
                     {
                         point.y = GlobalConstants.Instance.TopBorder;
@@ -333,7 +332,7 @@ public class ThrowPreviewGraphicView : MonoBehaviour
     {
         // The cast radius matches the tofu, so a graze counts as a hit. The cast length is fixed
         // at 10 world units.
-        return Physics2D.CircleCast(origin, GlobalConstants.Instance.TofuDefinition.Radius, direction, 10, 266240);
+        return Physics2D.CircleCast(origin, GlobalConstants.Instance.TofuDefinition.Radius, direction, 10, (1 << Layers.Mob) | (1 << Layers.BonusTofu));
     }
 
     //do we bounce left-right on a wall
