@@ -132,9 +132,9 @@ public class StatsManager
 		return BestChain.Value;
 	}
 
-	public void SetBestChain(int score)
+	public void SetBestChain(int chain)
 	{
-		BestChain.Value = score;
+		BestChain.Value = chain;
 	}
 	public int GetBestComboScore()
 	{
@@ -145,9 +145,9 @@ public class StatsManager
 	{
 		BestComboScore.Value = score;
 	}
-	public void SetBestWave(int score)
+	public void SetBestWave(int wave)
     {
-        BestWave.Value = score;
+        BestWave.Value = wave;
     }
 
     public int GetBestWave()
@@ -173,9 +173,9 @@ public class StatsManager
 		return BestRatio.Value;
 	}
 
-	public void SetBestRatio(int score)
+	public void SetBestRatio(int ratio)
 	{
-		BestRatio.Value = score;
+		BestRatio.Value = ratio;
 	}
 
 	#region Getter / Setter

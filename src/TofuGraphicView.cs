@@ -249,19 +249,19 @@ public class TofuGraphicView : SWFAnimatedView {
 	}
 
 	// Creates fx over tofu position (once).
-	private GameObject CreateFXAtTofuPosition(GameObject m_fx) {
-		if (m_fx != null) {
-			return GameObjectPoolManager.Spawn(m_fx, m_tofu.transform.position, Quaternion.identity);
+	private GameObject CreateFXAtTofuPosition(GameObject fx) {
+		if (fx != null) {
+			return GameObjectPoolManager.Spawn(fx, m_tofu.transform.position, Quaternion.identity);
 		}else {
 			return null;
 		}
 	}
 
 	// Creates fx over position (once).
-	private GameObject CreateFXAtPosition(GameObject m_fx, Vector3 position) {
+	private GameObject CreateFXAtPosition(GameObject fx, Vector3 position) {
 		// A null effect prefab is allowed and spawns nothing.
-		if (m_fx != null) {
-			return GameObjectPoolManager.Spawn(m_fx, position, Quaternion.identity);
+		if (fx != null) {
+			return GameObjectPoolManager.Spawn(fx, position, Quaternion.identity);
 		} else {
 			return null;
 		}
