@@ -264,7 +264,7 @@ public class AchievementsManager
 
     	// For example, 3 of 25 unlocked gives 12.0, which returns 12, and 1 of 25 gives 4.0, which
     	// returns 4.
-    	float res = (float)counter / (float)size * 100f;
+    	float res = (float)counter / size * 100f;
     	// Rounding up means any unlocked achievement yields at least 1.
     	return Mathf.CeilToInt(res);
     }

@@ -36,7 +36,7 @@ public static class MyInput
 		if (Input.touchCount > 0) {
 			// Only the first finger is ever reported.
 			m_touchCount = Mathf.Min (Input.touchCount, 1);
-		} else if (Input.GetMouseButton (0) == true || Input.GetMouseButtonUp (0) == true) {
+		} else if (Input.GetMouseButton (0) || Input.GetMouseButtonUp (0)) {
 			m_mouseInput = true;
 			m_touchCount = 1;
 		}
@@ -46,11 +46,9 @@ public static class MyInput
 
 	public static MyTouch GetTouch (int touchNum)
 	{
-		MyTouch touch;
+		MyTouch touch = new MyTouch ();
         
-		touch = new MyTouch ();
-        
-		if (m_mouseInput == false) {
+		if (!m_mouseInput) {
 			touch.position = Input.GetTouch (touchNum).position;
 			touch.phase = Input.GetTouch (touchNum).phase;
 			return touch;
@@ -58,9 +56,9 @@ public static class MyInput
         
 		touch.position = new Vector2 (Input.mousePosition.x, Input.mousePosition.y);
         
-		if (Input.GetMouseButtonDown (0) == true) {
+		if (Input.GetMouseButtonDown (0)) {
 			touch.phase = TouchPhase.Began;
-		} else if (Input.GetMouseButtonUp (0) == true) {
+		} else if (Input.GetMouseButtonUp (0)) {
 			touch.phase = TouchPhase.Ended;
 		} else {
 			// A held mouse button reports Moved every frame, never Stationary.

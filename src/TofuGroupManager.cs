@@ -47,8 +47,7 @@ public class TofuGroupManager : MonoBehaviour
 
             s_instance = new GameObject("TofuGroupManager").AddComponent<TofuGroupManager>();
 
-			GameHandler gameHandler = GameManager.Instance.GameHandler;
-			gameHandler.AddToInstances(s_instance.gameObject, false, false);
+            GameManager.Instance.GameHandler.AddToInstances(s_instance.gameObject, false, false);
             // Kept across scene loads, so the list outlives a scene unless creatures remove
             // themselves.
             DontDestroyOnLoad(s_instance.gameObject);
