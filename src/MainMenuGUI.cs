@@ -2,7 +2,6 @@ using UnityEngine;
 using UniSWF;
 using pumpkin.text;
 using pumpkin.display;
-using Pigeon;
 using pumpkin.events;
 /// <summary>
 /// Main menu with play, collection, options, trailer and leaderboards. The m_buttonPressed flag

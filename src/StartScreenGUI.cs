@@ -3,7 +3,6 @@ using pumpkin.events;
 using pumpkin.display;
 using pumpkin.text;
 using UniSWF;
-using Pigeon;
 
 /// <summary>
 /// Title screen shown before the main menu. It shares the StartScreen SWF with MainMenuGUI but
