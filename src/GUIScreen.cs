@@ -57,7 +57,7 @@ public abstract class GUIScreen : MonoBehaviour
 	public virtual void OnDestroy()
 	{
 		var overlay = GetComponent<MovieClipOverlayCameraBehaviour>();
-		overlay.stage.removeChild((DisplayObject)m_rootView);
+		overlay.stage.removeChild(m_rootView);
 	}
 
 	/// <summary>
