@@ -307,21 +307,21 @@ public class LocalizationManager
     {
         // Each language case replaces this empty dictionary, so it is only a default for an
         // unknown enum value, where every lookup returns the key.
-        Dictionary<string, string> m_currentDictionary = new Dictionary<string, string>();
+        Dictionary<string, string> currentDictionary = new Dictionary<string, string>();
 
         switch (CurrentLanguage)
         {
             case Language.EN:
-                m_currentDictionary = m_dictionaryEN;
+                currentDictionary = m_dictionaryEN;
                 break;
             case Language.FR:
-                m_currentDictionary = m_dictionaryFR;
+                currentDictionary = m_dictionaryFR;
                 break;
         }
 
         string res;
 
-        if (m_currentDictionary.TryGetValue(key, out res))
+        if (currentDictionary.TryGetValue(key, out res))
         {
             return res;
         }
