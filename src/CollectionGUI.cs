@@ -587,7 +587,7 @@ public class CollectionGUI : GUIScreen
 	{
 		// Maps the index to a slider frame from 0 to 100. With 5 achievements, index 2 gives 50. A
 		// list of one divides 0 by 0.
-		float perc = ((float)m_currentAchievement / (float)(m_achievementsNumber - 1)) * 100.0f;
+		float perc = ((float)m_currentAchievement / (m_achievementsNumber - 1)) * 100.0f;
 		
 		m_slider.ReachFrame(Mathf.CeilToInt(perc));
 	}

@@ -126,7 +126,7 @@ public class GUIBorders : MonoBehaviour
 
 		// Tex coords grow with the rect so the texture is not stretched; Max avoids division by
 		// zero.
-		var scaleFactor = textureToDraw.width / Mathf.Max(0.001f, (float) Camera.current.pixelWidth);
+		var scaleFactor = textureToDraw.width / Mathf.Max(0.001f, Camera.current.pixelWidth);
 
 		GUI.DrawTextureWithTexCoords(position, textureToDraw, new Rect(0, 0, scaleFactor * position.width / textureToDraw.width, scaleFactor * position.height / textureToDraw.height));
 	}

@@ -107,7 +107,7 @@ public class GameFinishedGUI : GUIScreen
 		StatsManager.Instance.SetBestWave(CompareScores(11, StatsManager.Instance.GetBestWave(), out m_bestWaveBeaten));
 		// The ratio is stored as a whole percentage rounded up. For example, 30 kills over 40
 		// launches gives 0.75, stored as 75; 0.751 would be stored as 76.
-		float mobKillRatio = (float)ScoringManager.Instance.MobsKilled / (float)ScoringManager.Instance.TofuLaunched;
+		float mobKillRatio = (float)ScoringManager.Instance.MobsKilled / ScoringManager.Instance.TofuLaunched;
 		StatsManager.Instance.SetBestRatio(CompareScores(Mathf.CeilToInt(mobKillRatio * 100), StatsManager.Instance.GetBestRatio(),  out m_bestRatioBeaten));
 
 		// When a record is not beaten, the "record" badge is hidden and the stored best is shown.

@@ -65,7 +65,7 @@ public class GameOverGUI : GUIScreen
 		StatsManager.Instance.SetBestWave(CompareScores(WaveManager.Instance.CurrentWaveNumber, StatsManager.Instance.GetBestWave(), out m_bestWaveBeaten));
 		// The ratio is stored as a percentage rounded up. For example, 30 kills over 40 launches
 		// gives 75.
-		float mobKillRatio = (float)ScoringManager.Instance.MobsKilled / (float)ScoringManager.Instance.TofuLaunched;
+		float mobKillRatio = (float)ScoringManager.Instance.MobsKilled / ScoringManager.Instance.TofuLaunched;
 		StatsManager.Instance.SetBestRatio(CompareScores(Mathf.CeilToInt(mobKillRatio * 100), StatsManager.Instance.GetBestRatio(),  out m_bestRatioBeaten));
 
 		TextField scoreTitle = m_rootView.GetClip("score").GetText("scoreTitle");
