@@ -143,31 +143,31 @@ public abstract class CharacterBehaviour : MonoBehaviour
 		int num = componentsInChildren.Length;
 		for (int i = 0; i < num; i++)
 		{
-			if (m_mobCollider == null && SensorInit(componentsInChildren[i], 12, ref m_mobCollider))
+			if (m_mobCollider == null && SensorInit(componentsInChildren[i], Layers.Mob, ref m_mobCollider))
 			{
 				continue;
 			}
-			if (m_groundSensor == null && SensorInit(componentsInChildren[i], 9, ref m_groundSensor))
+			if (m_groundSensor == null && SensorInit(componentsInChildren[i], Layers.GroundDetector, ref m_groundSensor))
 			{
 				continue;
 			}
-			if (m_wallSensor == null && SensorInit(componentsInChildren[i], 15, ref m_wallSensor))
+			if (m_wallSensor == null && SensorInit(componentsInChildren[i], Layers.WallDetector, ref m_wallSensor))
 			{
 				continue;
 			}
-			if (m_ceilingSensor == null && SensorInit(componentsInChildren[i], 17, ref m_ceilingSensor))
+			if (m_ceilingSensor == null && SensorInit(componentsInChildren[i], Layers.CeilingDetector, ref m_ceilingSensor))
 			{
 				continue;
 			}
-			if (m_tofuCollider == null && SensorInit(componentsInChildren[i], 10, ref m_tofuCollider))
+			if (m_tofuCollider == null && SensorInit(componentsInChildren[i], Layers.Tofu, ref m_tofuCollider))
 			{
 				continue;
 			}
-			if (m_mobSensor == null && SensorInit(componentsInChildren[i], 13, ref m_mobSensor))
+			if (m_mobSensor == null && SensorInit(componentsInChildren[i], Layers.MobDetector, ref m_mobSensor))
 			{
 				continue;
 			}
-			if (m_bonusTofuSensor == null && SensorInit(componentsInChildren[i], 19, ref m_bonusTofuSensor))
+			if (m_bonusTofuSensor == null && SensorInit(componentsInChildren[i], Layers.BonusTofuDetector, ref m_bonusTofuSensor))
 			{
 				continue;
 			}
