@@ -140,8 +140,8 @@ public abstract class CharacterBehaviour : MonoBehaviour
 	private void CollidersInit()
 	{
 		Collider2D[] componentsInChildren = GetComponentsInChildren<Collider2D>();
-		int num = componentsInChildren.Length;
-		for (int i = 0; i < num; i++)
+		int count = componentsInChildren.Length;
+		for (int i = 0; i < count; i++)
 		{
 			if (m_mobCollider == null && SensorInit(componentsInChildren[i], Layers.Mob, ref m_mobCollider))
 			{
@@ -225,10 +225,10 @@ public abstract class CharacterBehaviour : MonoBehaviour
 		{
 			return;
 		}
-		Sensor component = col.GetComponent<Sensor>();
-		if (component != null)
+		Sensor sensor = col.GetComponent<Sensor>();
+		if (sensor != null)
 		{
-			component.SensorIn += action;
+			sensor.SensorIn += action;
 		}
 	}
 
@@ -238,10 +238,10 @@ public abstract class CharacterBehaviour : MonoBehaviour
 		{
 			return;
 		}
-		Sensor component = col.GetComponent<Sensor>();
-		if (component != null)
+		Sensor sensor = col.GetComponent<Sensor>();
+		if (sensor != null)
 		{
-			component.SensorIn -= action;
+			sensor.SensorIn -= action;
 		}
 	}
 
@@ -283,11 +283,11 @@ public abstract class CharacterBehaviour : MonoBehaviour
 
 	protected void DetectGround()
 	{
-		bool flag = base.transform.position.y <= CollisionHelper.TofuGroundY;
+		bool onGround = base.transform.position.y <= CollisionHelper.TofuGroundY;
 		// GroundChanged fires only on a transition, never every frame.
-		if (flag != m_onGround)
+		if (onGround != m_onGround)
 		{
-			m_onGround = flag;
+			m_onGround = onGround;
 			this.GroundChanged();
 		}
 	}
@@ -302,11 +302,11 @@ public abstract class CharacterBehaviour : MonoBehaviour
 	public bool Bounce(bool allowGroundBounce = false, bool margin = false)
 	{
 		// Both axes are always evaluated with no short-circuit, so a corner hit bounces both.
-		bool flag = HorizontalBounce(margin);
-		bool flag2 = VerticalBounce(allowGroundBounce);
+		bool bouncedX = HorizontalBounce(margin);
+		bool bouncedY = VerticalBounce(allowGroundBounce);
 		// Resets the start point so the next bounce measures movement from after this correction.
 		m_previousPosition = base.transform.position;
-		if (flag || flag2)
+		if (bouncedX || bouncedY)
 		{
 			this.BounceEvent();
 			return true;
@@ -345,10 +345,10 @@ public abstract class CharacterBehaviour : MonoBehaviour
 	{
 		// Direction comes from the last stored position. If no wall projection is found, the
 		// position is clamped back inside.
-		Vector3 vector = (base.transform.position - PreviousPosition).normalized;
+		Vector3 direction = (base.transform.position - PreviousPosition).normalized;
 		Vector2 startPoint = new Vector2(PreviousPosition.x, PreviousPosition.y);
 		Vector2 pOut;
-		if (!CollisionHelper.GetWallProjection(startPoint, vector, out pOut, margin))
+		if (!CollisionHelper.GetWallProjection(startPoint, direction, out pOut, margin))
 		{
 			float x = 0f;
 			x = ((!margin) ? CollisionHelper.ClampInBoundariesX(base.transform.position.x) : CollisionHelper.ClampInBoundariesXMargin(base.transform.position.x));
@@ -365,10 +365,10 @@ public abstract class CharacterBehaviour : MonoBehaviour
 	{
 		// Unlike BounceX, the ceiling projection's result is used without checking it, and z is
 		// forced to 0.
-		Vector3 vector = base.transform.position - PreviousPosition;
+		Vector3 direction = base.transform.position - PreviousPosition;
 		Vector2 startPoint = new Vector2(PreviousPosition.x, PreviousPosition.y);
 		Vector2 pOut;
-		CollisionHelper.GetCeilingProjection(startPoint, vector, out pOut);
+		CollisionHelper.GetCeilingProjection(startPoint, direction, out pOut);
 		base.transform.position = new Vector3(pOut.x, pOut.y, 0f);
 		m_rigidbody2D.velocity = m_rigidbody2D.velocity.SetY(0f - m_rigidbody2D.velocity.y);
 	}
