@@ -295,8 +295,7 @@ public abstract class CharacterBehaviour : MonoBehaviour
 	public bool DetectedNearGround()
 	{
 		// Looser than DetectGround: true up to 0.6 above the ground line.
-		bool flag = base.transform.position.y <= CollisionHelper.TofuGroundY + 0.6f;
-		return flag;
+		return base.transform.position.y <= CollisionHelper.TofuGroundY + 0.6f;
 	}
 
 	public bool Bounce(bool allowGroundBounce = false, bool margin = false)
@@ -350,8 +349,7 @@ public abstract class CharacterBehaviour : MonoBehaviour
 		Vector2 pOut;
 		if (!CollisionHelper.GetWallProjection(startPoint, direction, out pOut, margin))
 		{
-			float x = 0f;
-			x = ((!margin) ? CollisionHelper.ClampInBoundariesX(base.transform.position.x) : CollisionHelper.ClampInBoundariesXMargin(base.transform.position.x));
+			float x = ((!margin) ? CollisionHelper.ClampInBoundariesX(base.transform.position.x) : CollisionHelper.ClampInBoundariesXMargin(base.transform.position.x));
 			base.transform.position = base.transform.position.SetX(x);
 		}
 		else
