@@ -16,8 +16,8 @@ public class GameOverPhaseHandler : ILoopPhaseHandler {
     public void Start(string jsonParameters) {
         PlayerController.Instance.ActivateInputs(false);
 
-        foreach (var mob in TofuGroupManager.Instance.TofuList) {
-            mob.OnGameOver();
+        foreach (var tofu in TofuGroupManager.Instance.TofuList) {
+            tofu.OnGameOver();
         }
 
         // A game counts as played only after reaching wave 2. The flag is saved to PlayerPrefs so
