@@ -15,7 +15,7 @@ public class GlobalConstants : MonoBehaviour
 			// Looks for an object named GlobalConstants first, so a copy placed in the scene is
 			// used before the prefab.
 			if( instance == null ) {
-				GameObject go = GameObject.Find( "GlobalConstants" ) as GameObject;
+				GameObject go = GameObject.Find( "GlobalConstants" );
 				if( go == null ) { // If it still does not exist, then we instantiate it
                     // Loaded from a Resources path. The prefab must stay at this path and carry
                     // this component, or the lookup below fails.
