@@ -391,8 +391,8 @@ public abstract class CharacterBehaviour : MonoBehaviour
 	public bool IsTouchingMob(ref Vector3 contactPosition)
 	{
 		// The cast starts one velocity length behind and reaches 0.5 past one velocity length
-		// ahead, so it also catches contacts that were just passed. Mask 4096 is layer 12 only.
-		RaycastHit2D raycastHit2D = Physics2D.CircleCast((Vector2)base.transform.position - Rigidbody2D.velocity, 0.375f, Rigidbody2D.velocity.normalized, Rigidbody2D.velocity.magnitude + 0.5f, 4096);
+		// ahead, so it also catches contacts that were just passed.
+		RaycastHit2D raycastHit2D = Physics2D.CircleCast((Vector2)base.transform.position - Rigidbody2D.velocity, 0.375f, Rigidbody2D.velocity.normalized, Rigidbody2D.velocity.magnitude + 0.5f, 1 << Layers.Mob);
 		if (raycastHit2D.collider == null)
 		{
 			return false;
