@@ -32,17 +32,17 @@ public class BonusTofuFXView : MonoBehaviour
 			if (m_fxDefinition.CoinFx != null)
 			{
 				// Pushed 0.3 along z and turned 45 degrees about z relative to the other effects.
-				GameObject gameObject = GameObjectPoolManager.Spawn(m_fxDefinition.CoinFx, m_bonusTofu.transform.position + new Vector3(0f, 0f, 0.3f), Quaternion.Euler(0f, 0f, 45f));
+				GameObject coinFx = GameObjectPoolManager.Spawn(m_fxDefinition.CoinFx, m_bonusTofu.transform.position + new Vector3(0f, 0f, 0.3f), Quaternion.Euler(0f, 0f, 45f));
 				// One particle per 5 score, rounded up: a value of 12 gives 3 particles, 150 gives
 				// 30. The count also picks the sound: up to 10 is small, up to 30 average, above
 				// that huge.
-				int num = Mathf.CeilToInt((float)m_bonusTofu.Definition.BonusScoreValue / 5f);
-				gameObject.GetComponent<ParticleSystem>().maxParticles = num;
-				if (num <= 10)
+				int particleCount = Mathf.CeilToInt((float)m_bonusTofu.Definition.BonusScoreValue / 5f);
+				coinFx.GetComponent<ParticleSystem>().maxParticles = particleCount;
+				if (particleCount <= 10)
 				{
 					AudioController.Play("Coin_Appear_Small");
 				}
-				else if (num <= 30)
+				else if (particleCount <= 30)
 				{
 					AudioController.Play("Coin_Appear_Average");
 				}

@@ -44,12 +44,12 @@ public class BonusTofuGraphicView : SWFAnimatedView
 		{
 			return;
 		}
-		MovieClipBehaviour component = GetComponent<MovieClipBehaviour>();
-		if (component == null || component.movieClip == null)
+		MovieClipBehaviour movieClipBehaviour = GetComponent<MovieClipBehaviour>();
+		if (movieClipBehaviour == null || movieClipBehaviour.movieClip == null)
 		{
 			return;
 		}
-		MovieClip clip = component.movieClip.GetClip("anim");
+		MovieClip clip = movieClipBehaviour.movieClip.GetClip("anim");
 		if (clip == null)
 		{
 			return;

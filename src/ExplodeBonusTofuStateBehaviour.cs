@@ -40,10 +40,10 @@ public class ExplodeBonusTofuStateBehaviour : BonusTofuStateBehaviour
 	private void TriggerBonusTypeTofu()
 	{
 		AudioController.Play("Tofu_Bonus");
-		GameObject gameObject = Object.Instantiate(GameManager.Instance.GameHandler.Definition.CharacterPrefab, transform.position, Quaternion.identity) as GameObject;
-		GameManager.Instance.GameHandler.AddToInstances(gameObject);
-		TofuBehaviour component = gameObject.GetComponent<TofuBehaviour>();
-		component.ChangeState(TofuState.SpawnFromBonus);
+		GameObject tofuGo = Object.Instantiate(GameManager.Instance.GameHandler.Definition.CharacterPrefab, transform.position, Quaternion.identity) as GameObject;
+		GameManager.Instance.GameHandler.AddToInstances(tofuGo);
+		TofuBehaviour tofu = tofuGo.GetComponent<TofuBehaviour>();
+		tofu.ChangeState(TofuState.SpawnFromBonus);
 	}
 
 	private void TriggerBonusTypeCoins()
