@@ -36,7 +36,7 @@ public class BonusTofuFXView : MonoBehaviour
 				// One particle per 5 score, rounded up: a value of 12 gives 3 particles, 150 gives
 				// 30. The count also picks the sound: up to 10 is small, up to 30 average, above
 				// that huge.
-				int particleCount = Mathf.CeilToInt((float)m_bonusTofu.Definition.BonusScoreValue / 5f);
+				int particleCount = Mathf.CeilToInt(m_bonusTofu.Definition.BonusScoreValue / 5f);
 				coinFx.GetComponent<ParticleSystem>().maxParticles = particleCount;
 				if (particleCount <= 10)
 				{
