@@ -189,15 +189,15 @@ public class MoveMobStateBehaviour : HitMobStateBehaviour
         var mobCount     = mobSpawnerDefinition.Objects.Count;
         for (var i = 0; i < mobCount; i++)
         {
-            var u = MobPoolManager.Instance.SpawnMob(mobSpawnerDefinition.Objects[i], transform.position);
-            var m = u.GetMob();
+            var spawnedObject = MobPoolManager.Instance.SpawnMob(mobSpawnerDefinition.Objects[i], transform.position);
+            var spawnedMob = spawnedObject.GetMob();
             // DefaultState is set before ChangeState so the spawn state is what the child enters.
-            m.DefaultState = MobState.PinataSpawn;
-            m.MobStateManager.PinataSpawnState.PinataAngle = spawnAngle;
-            m.MobStateManager.PinataSpawnState.PinataFriction = mobSpawnerDefinition.Friction;
-            m.MobStateManager.PinataSpawnState.PinataSpeed = Random.Range(mobSpawnerDefinition.SpeedMin, mobSpawnerDefinition.SpeedMax);
-            m.MobStateManager.PinataSpawnState.PinataDuration = mobSpawnerDefinition.Duration;
-            m.ChangeState(m.DefaultState);
+            spawnedMob.DefaultState = MobState.PinataSpawn;
+            spawnedMob.MobStateManager.PinataSpawnState.PinataAngle = spawnAngle;
+            spawnedMob.MobStateManager.PinataSpawnState.PinataFriction = mobSpawnerDefinition.Friction;
+            spawnedMob.MobStateManager.PinataSpawnState.PinataSpeed = Random.Range(mobSpawnerDefinition.SpeedMin, mobSpawnerDefinition.SpeedMax);
+            spawnedMob.MobStateManager.PinataSpawnState.PinataDuration = mobSpawnerDefinition.Duration;
+            spawnedMob.ChangeState(spawnedMob.DefaultState);
             spawnAngle += spawnIncrement;
         }
     }
