@@ -73,14 +73,14 @@ public class MobFXView : MonoBehaviour
             var go = GameObjectPoolManager.Spawn(m_fxDefinition.CoinFx, m_mob.transform.position+new Vector3(0,0,0.3f), Quaternion.Euler(0,0,45f));
             // Coin count scales with carried score, chain and multiplier, divided by 5 and rounded
             // up. Example: 10 × 2 × 1 / 5 = 4 coins.
-            var chainValue = Mathf.CeilToInt(m_mob.Scoring.ScoreCarried*m_mob.Scoring.ChainValue*ScoringManager.Instance.MultiplyFactor/5);
+            var coinCount = Mathf.CeilToInt(m_mob.Scoring.ScoreCarried*m_mob.Scoring.ChainValue*ScoringManager.Instance.MultiplyFactor/5);
             if (go != null)
-                go.GetComponent<ParticleSystem>().maxParticles = chainValue; 
+                go.GetComponent<ParticleSystem>().maxParticles = coinCount; 
             
             // Coin sound tier follows the coin count: up to 10, up to 30, then above.
-            if(chainValue <= 10)
+            if(coinCount <= 10)
                 AudioController.Play("Coin_Appear_Small");
-            else if(chainValue <= 30)
+            else if(coinCount <= 30)
                 AudioController.Play("Coin_Appear_Average");
             else
                 AudioController.Play("Coin_Appear_Huge");
