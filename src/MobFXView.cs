@@ -150,20 +150,20 @@ public class MobFXView : MonoBehaviour
         }
     }
 
-    private GameObject CreateFXAtMobPosition(GameObject m_fx)
+    private GameObject CreateFXAtMobPosition(GameObject fx)
     {
-        if (m_fx != null)
+        if (fx != null)
         {
-            return GameObjectPoolManager.Spawn(m_fx, m_mob.transform.position, Quaternion.identity);
+            return GameObjectPoolManager.Spawn(fx, m_mob.transform.position, Quaternion.identity);
         }
         return null;
     }
 
-    private GameObject CreateFXAtPosition(GameObject m_fx, Vector3 position)
+    private GameObject CreateFXAtPosition(GameObject fx, Vector3 position)
     {
-        if (m_fx != null)
+        if (fx != null)
         {
-            return GameObjectPoolManager.Spawn(m_fx, position, Quaternion.identity);
+            return GameObjectPoolManager.Spawn(fx, position, Quaternion.identity);
         }
         return null;
     }
