@@ -146,8 +146,8 @@ public abstract class HitMobStateBehaviour : MobStateBehaviour
         // Killed by a mob that still has HP, or by a tofu with HP driven below zero, the mob
         // always explodes.
         if (!isAttackerTofu) {
-            var meMob = attackerGo.GetComponent<MobBehaviour>();
-            if (meMob != null && meMob.Hp > 0) {
+            var attackerMob = attackerGo.GetComponent<MobBehaviour>();
+            if (attackerMob != null && attackerMob.Hp > 0) {
                 deathBehaviour = global::DeathBehaviour.Explode;
             }
         }
