@@ -20,7 +20,7 @@ public abstract class BonusTofuStateBehaviour : StateBehaviour
 		m_bonusTofu = bonusTofu;
 		transform = m_bonusTofu.transform;
 		rigidbody2D = bonusTofu.GetComponent<Rigidbody2D>();
-		m_bonusTofuState = GetTofuBonusState(this);
+		m_bonusTofuState = GetBonusTofuState(this);
 	}
 
 	static BonusTofuStateBehaviour()
@@ -31,7 +31,7 @@ public abstract class BonusTofuStateBehaviour : StateBehaviour
 		m_bonusTofuStateDictionary = dictionary;
 	}
 
-	protected static BonusTofuState GetTofuBonusState(BonusTofuStateBehaviour bonusTofuStateBehaviour)
+	protected static BonusTofuState GetBonusTofuState(BonusTofuStateBehaviour bonusTofuStateBehaviour)
 	{
 		BonusTofuState value;
 		// On a missing type, TryGetValue leaves value at default(BonusTofuState), so a forgotten
