@@ -142,8 +142,7 @@ public class MobPoolManager : MonoBehaviour
             // With no spawners, the object itself is instantiated and returned.
             if (mobSpawner.Length == 0)  // ERRO
             {
-                GameObject newGo = InstantiateMob(go, spawnPos);
-                return newGo;
+                return InstantiateMob(go, spawnPos);
             }
 
             for (int i = 0; i < mobSpawner.Length; i++)
