@@ -71,8 +71,8 @@ public class MobFXView : MonoBehaviour
             Shake(ShakeIntensity.medium);
             
             var go = GameObjectPoolManager.Spawn(m_fxDefinition.CoinFx, m_mob.transform.position+new Vector3(0,0,0.3f), Quaternion.Euler(0,0,45f));
-            // Coin count scales with carried score, chain and multiplier, divided by 5 and rounded
-            // up. Example: 10 × 2 × 1 / 5 = 4 coins.
+            // Coin count scales with carried score, chain and multiplier, divided by 5 in whole
+            // numbers, the remainder dropped. Example: 10 × 2 × 1 / 5 = 4 coins.
             var coinCount = Mathf.CeilToInt(m_mob.Scoring.ScoreCarried*m_mob.Scoring.ChainValue*ScoringManager.Instance.MultiplyFactor/5);
             if (go != null)
                 go.GetComponent<ParticleSystem>().maxParticles = coinCount; 

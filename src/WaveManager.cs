@@ -385,7 +385,7 @@ public class WaveManager : MonoBehaviour
         // had to add because in test we are just reinstantiating the manager
         m_lines.Clear();
         // a duplicate list because we need to remove each enemies from the list after
-        // each spawn so we never get duplicate. If just 2 波, spawning the same enemy
+        // each spawn so we never get duplicate. If just 2 waves, spawning the same enemy
         // we could spawn him twice in the same wave
         m_lines = new List<LineDefinition>(CurrentWave.Lines); // to avoid slide reference
         m_finalLineDifficulty = m_currentWave.FinalLineDifficulty;
